@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LevelManager : MonoBehaviour
+{
+    void Start()
+    {
+   
+    }
+    void Update()
+    {
+        
+    }
+}
