@@ -92,10 +92,8 @@ public class CountDistance : MonoBehaviour {
 		remanDis = remanDis + Vector3.Distance (LoookAt.transform.position, levelNo[LevelNoint].Points [x].transform.position);
 		for (int i = x; i < levelNo[LevelNoint].Points.Length-1; i++) {
 			remanDis = remanDis + Vector3.Distance (levelNo[LevelNoint].Points [i].transform.position, levelNo[LevelNoint].Points [i + 1].transform.position);
-			// Set only inside the loop, so when x is the last point CoveredDistance keeps its
-			// previous value.
-			CoveredDistance = Distance - remanDis;
 		}
+		CoveredDistance = Distance - remanDis;
 	}
 	[System.Serializable]
 	public class LevelNo

@@ -56,6 +56,7 @@ public class HomeSceneController : MonoBehaviour {
         else
         {
             PlayerPrefs.SetInt("Coin", 2000);
+            PlayerPrefs.SetInt("Bike0Unlock", 1);
             PlayerPrefs.SetInt("CoinGet", 1);
         }
         if (AdsManager.Completelevel)
@@ -277,11 +278,9 @@ public class HomeSceneController : MonoBehaviour {
     public void SnowUnLock()
     {
 
-        // Price is read from ForestPanel's "Panel" text, not from SnowPanel, so this purchase
-        // charges whatever the forest label shows.
-        if (PlayerPrefs.GetInt("Coin") >= int.Parse(ForestPanel.transform.Find("Panel").transform.GetChild(2).GetComponent<Text>().text))
+        if (PlayerPrefs.GetInt("Coin") >= int.Parse(SnowPanel.transform.Find("Panel").transform.GetChild(2).GetComponent<Text>().text))
         {
-            PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin") - int.Parse(ForestPanel.transform.Find("Panel").transform.GetChild(2).GetComponent<Text>().text));
+            PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin") - int.Parse(SnowPanel.transform.Find("Panel").transform.GetChild(2).GetComponent<Text>().text));
             PlayerPrefs.SetInt("SnowUnlock", 1);
             Button[2].SetActive(true);
             SnowPanel.transform.GetChild(0).gameObject.SetActive(false);
@@ -305,6 +304,7 @@ public class HomeSceneController : MonoBehaviour {
     /// </summary>
     public void ForestSceneUnlock()
     {
+        PlayerPrefs.SetString("SceneName", "Forest");
         Button[5].SetActive(false);
         Button[6].SetActive(true);
         Button[7].SetActive(false);
@@ -327,6 +327,7 @@ public class HomeSceneController : MonoBehaviour {
     }
     public void SnowSceneUnlock()
     {
+        PlayerPrefs.SetString("SceneName", "Snow");
         Button[5].SetActive(false);
         Button[6].SetActive(false);
         Button[7].SetActive(true);
@@ -349,6 +350,7 @@ public class HomeSceneController : MonoBehaviour {
     }
     public void CitySceneUnlock()
     {
+        PlayerPrefs.SetString("SceneName", "City");
         Button[0].SetActive(true);
         Button[1].SetActive(false);
         Button[2].SetActive(false);

@@ -72,6 +72,7 @@ public class LookAt : MonoBehaviour
             PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin") + int.Parse(WinPanel.transform.Find("WinPane").transform.GetChild(3).transform.GetChild(1).transform.GetChild(2).GetComponent<Text>().text) + SceneController.instance.TaskCompleteScore[SceneController.instance.taskScore]);
             PlayerPrefs.SetInt(PlayerPrefs.GetInt("SelectedLevel") + 1 + "LevelStatus", 1);
             Time.timeScale = 0;
+            AdsManager.Completelevel = true;
             gamewin = false;
         }
     

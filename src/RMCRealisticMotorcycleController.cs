@@ -211,6 +211,7 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
 
     public void startdealy()
     {
+        timestart = true;
         if (level)
         {
             LastTime = racetime[T];
@@ -476,6 +477,7 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
         {
             if (Time.timeScale == 1)
             {
+                engineAudio.enabled = true;
                 engineAudio.volume = Mathf.Lerp(engineAudio.volume, Mathf.Clamp(motorInput, 0.35f, 0.85f), Time.deltaTime * 5);
                 // Pitch runs from 1 to 2 with RPM. At MinEngineRPM 1000 and MaxEngineRPM 6000, an
                 // RPM of 6000 gives t = (6000 - 667) / 7000, about 0.76, which is a pitch of about
@@ -489,7 +491,7 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
             else
             {
                 // When time is scaled away from 1, such as during a pause, the engine source is
-                // disabled. Nothing in this method turns it back on.
+                // disabled; the branch above enables it again once time runs.
                 engineAudio.enabled = false;
 
                 engineAudio.volume = 0;
