@@ -27,6 +27,9 @@ namespace UnityEngine
 
         internal static string ActiveScene = "";
 
+        /// <summary>Every object of the open scenes, active or not, for the host to look up.</summary>
+        public static IEnumerable<GameObject> Objects { get { return objects; } }
+
         /// <summary>Gives the code that builds a scene's objects, as the editor would have saved them.</summary>
         public static void Scene(string name, Action build) { scenes[name] = build; }
 
@@ -247,7 +250,7 @@ namespace UnityEngine
                 {
                     object value = f.GetValue(c);
                     if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
-                    else if (value is Object[] array && !(value is Transform))
+                    else if (value is Object[] array)
                     {
                         var copy = (Object[])array.Clone();
                         for (int i = 0; i < copy.Length; i++)
