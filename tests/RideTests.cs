@@ -15,6 +15,14 @@ public class RideTests : Play
         Host.Frames(1);
     }
 
+    // A ride started from Home, whose ad manager stays for the ride.
+    static void RideFromHome(int level)
+    {
+        Host.Open("Home");
+        Host.Frames(1);
+        Ride(level);
+    }
+
     static string Marks()
     {
         Transform slider = Obj("Slider").transform;
@@ -144,9 +152,7 @@ public class RideTests : Play
     [Fact]
     public void TheFinishWinsCoinsAndTheNextLevel_AndHomeThenOpensOnTheLevelList()
     {
-        Host.Open("Home");
-        Do("frames 1");
-        Ride(3);
+        RideFromHome(3);
         Bike.TotalDistance = 1.5f;
         Obj("Level/111").SetActive(true);
         Do("touch Level/111");
@@ -238,9 +244,7 @@ public class RideTests : Play
     [Fact]
     public void AVideoAfterGameOverAddsTenSecondsAndBringsBackTimeAndSound()
     {
-        Host.Open("Home");
-        Do("frames 1");
-        Ride(3);
+        RideFromHome(3);
         Do("frames 60");
         Bike.racetime[0] = 0.05f;
         Do("frames 5");
@@ -256,9 +260,7 @@ public class RideTests : Play
     [Fact]
     public void ClosingTheVideoUnrewardedInARideEndsTheGame()
     {
-        Host.Open("Home");
-        Do("frames 1");
-        Ride(3);
+        RideFromHome(3);
         AdsManager.Instent.HandleRewardBasedVideoClosed(null, EventArgs.Empty);
         Do("frames 1");
         Assert.True(Shown("GameOverPanel"));
