@@ -43,14 +43,14 @@ public static class Commands
                 Input.acceleration = new Vector3(Number(args[0]), 0, 0);
                 return "tilted " + args[0];
             case "speed":
-                GameObject bike = RMCRealisticMotorcycleController.Inst.gameObject;
+                GameObject bike = Rider();
                 bike.GetComponent<Rigidbody>().velocity = bike.transform.forward * (Number(args[0]) / 3.6f);
                 return "riding at " + args[0] + " km/h";
             case "touch":
-                Host.Touch(RMCRealisticMotorcycleController.Inst.gameObject, Find(args[0], o => o.activeInHierarchy));
+                Host.Touch(Rider(), Find(args[0], o => o.activeInHierarchy));
                 return "touched " + args[0];
             case "hit":
-                Host.Hit(RMCRealisticMotorcycleController.Inst.gameObject, Find(args[0], o => o.activeInHierarchy), Number(args[1]));
+                Host.Hit(Rider(), Find(args[0], o => o.activeInHierarchy), Number(args[1]));
                 return "hit " + args[0];
             case "frames":
                 Host.Frames(int.Parse(args[0]));
@@ -61,6 +61,12 @@ public static class Commands
                 return string.Join("\n", PlayerPrefs.Entries.Select(e => e.Key + " = " + Format(e.Value)));
         }
         throw new ArgumentException("no such command; see the README");
+    }
+
+    static GameObject Rider()
+    {
+        if (!RMCRealisticMotorcycleController.Inst) throw new ArgumentException("no bike in this scene");
+        return RMCRealisticMotorcycleController.Inst.gameObject;
     }
 
     static string Press(string control, bool down)

@@ -118,7 +118,8 @@ namespace UnityEngine
             Button b = button ? button.GetComponent<Button>() : null;
             if (b == null || !button.activeInHierarchy || !b.interactable) return false;
             EventSystem.current.SetSelectedGameObject(button);
-            b.onClick.Invoke();
+            try { b.onClick.Invoke(); }
+            catch (Exception e) { Report(e); }
             return true;
         }
 
