@@ -58,7 +58,7 @@ namespace UnityEngine
             ActiveScene = "";
             PlayerPrefs.DeleteAll();
             Time.Reset();
-            Input.Reset();
+            Input.acceleration = Vector3.zero;
             EventSystem.current = new EventSystem();
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
         }
@@ -95,7 +95,6 @@ namespace UnityEngine
                 if (r.frame < Time.frameCount && r.resumeAt <= Time.time) Step(r);
             }
             FlushDestroyed(Time.time);
-            Input.EndFrame();
             if (sceneToLoad != null)
             {
                 string next = sceneToLoad;

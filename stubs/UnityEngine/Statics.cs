@@ -22,28 +22,12 @@ namespace UnityEngine
         public static void DeleteAll() { values.Clear(); }
     }
 
+    // The device has no keyboard or joystick; its accelerometer reports what the host sets.
     public static class Input
     {
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
-
-        /// <summary>What the device's accelerometer reports.</summary>
         public static Vector3 acceleration { get; set; }
-
-        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
-        public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
-
-        /// <summary>The host sets an axis, or presses a key for the next frame.</summary>
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-        public static void PressKey(KeyCode key) { pressed.Add(key); }
-
-        internal static void EndFrame() { pressed.Clear(); }
-        internal static void Reset()
-        {
-            axes.Clear();
-            pressed.Clear();
-            acceleration = Vector3.zero;
-        }
+        public static float GetAxis(string axisName) { return 0; }
+        public static bool GetKeyDown(KeyCode key) { return false; }
     }
 
     public enum KeyCode { None, Escape, Space, Return, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
