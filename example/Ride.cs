@@ -55,6 +55,7 @@ public static class Ride
         scene.point = point;
         manager.AddComponent<CanvasManager>();
         manager.AddComponent<InputSystem>();
+        manager.AddComponent<LevelManager>();
 
         // Road point n lies at z = 100 n; each finish just past the last point of the routes that end there.
         Transform level = Build.Node("Level").transform;

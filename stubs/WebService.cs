@@ -1,5 +1,5 @@
 // Stand-in for the game's web service and the internet: a small HTTP/1.1 server on loopback that
-// serves GET requests from folder/<host>/<path>, for clients whose HTTP proxy setting points at it.
+// serves requests from folder/<host>/<path>, for clients whose HTTP proxy setting points at it.
 using System;
 using System.IO;
 using System.Net;
@@ -74,25 +74,14 @@ namespace Stubs
                         }
                     }
 
-                    if (requestLine.Length != 3)
+                    string path = requestLine.Length == 3 ? Resolve(requestLine[1], host) : null;
+                    if (path == null || !File.Exists(path))
                     {
-                        Respond(stream, "400 Bad Request", null, null);
-                    }
-                    else if (requestLine[0] != "GET")
-                    {
-                        Respond(stream, "405 Method Not Allowed", null, null);
+                        Respond(stream, "404 Not Found", null, null);
                     }
                     else
                     {
-                        string path = Resolve(requestLine[1], host);
-                        if (path == null || !File.Exists(path))
-                        {
-                            Respond(stream, "404 Not Found", null, null);
-                        }
-                        else
-                        {
-                            Respond(stream, "200 OK", ContentType(path), File.ReadAllBytes(path));
-                        }
+                        Respond(stream, "200 OK", ContentType(path), File.ReadAllBytes(path));
                     }
                 }
                 catch (IOException)
@@ -112,20 +101,7 @@ namespace Stubs
                     return null;
                 }
             }
-            string relative = uri.Host + Uri.UnescapeDataString(uri.AbsolutePath);
-            string path;
-            try
-            {
-                path = Path.GetFullPath(Path.Combine(root, relative.Replace('/', Path.DirectorySeparatorChar)));
-            }
-            catch (ArgumentException)
-            {
-                return null;
-            }
-            if (!path.StartsWith(root, StringComparison.Ordinal))
-            {
-                return null;
-            }
+            string path = Path.Combine(root, uri.Host + Uri.UnescapeDataString(uri.AbsolutePath));
             if (Directory.Exists(path))
             {
                 path = Path.Combine(path, "index.html");
