@@ -24,10 +24,6 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            if (disposed)
-            {
-                return;
-            }
             loaded = true;
             AdViewDidLoad?.Invoke();
         }
@@ -45,7 +41,6 @@ namespace AudienceNetwork
         public void Dispose()
         {
             disposed = true;
-            loaded = false;
         }
 
         public static implicit operator bool(AdView adView)

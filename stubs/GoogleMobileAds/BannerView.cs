@@ -6,7 +6,6 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         private readonly AdPosition position;
-        private bool destroyed;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -15,15 +14,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (!destroyed)
-            {
-                Debug.Log("Banner shown at " + position);
-            }
+            Debug.Log("Banner shown at " + position);
         }
 
         public void Destroy()
         {
-            destroyed = true;
         }
     }
 }
