@@ -33,7 +33,8 @@ namespace UnityEngine
         /// <summary>Gives the code that builds a scene's objects, as the editor would have saved them.</summary>
         public static void Scene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>Unloads the open scene (objects kept by DontDestroyOnLoad stay), builds the named one and wakes it.</summary>
+        /// <summary>Unloads the open scene (objects kept by DontDestroyOnLoad stay), builds the named one and wakes it;
+        /// what is destroyed while it loads is gone before its first frame.</summary>
         public static void Open(string name)
         {
             if (!scenes.TryGetValue(name, out Action build)) throw new ArgumentException("No scene named " + name);
@@ -44,7 +45,7 @@ namespace UnityEngine
             finally { loading = false; }
             foreach (MonoBehaviour b in waking.ToList()) Wake(b);
             waking.Clear();
-            FlushDestroyed(0);
+            FlushDestroyed(Time.time);
         }
 
         /// <summary>Ends every object, kept ones too, and clears the stored prefs, time and input, as a new launch.</summary>
@@ -72,11 +73,7 @@ namespace UnityEngine
         static void Frame()
         {
             Time.frameCount++;
-            foreach (MonoBehaviour b in Live().Where(b => b.awoken && !b.started).ToList())
-            {
-                b.started = true;
-                Call(b, "Start");
-            }
+            StartPending();
             if (Time.timeScale > 0)
             {
                 Time.deltaTime = FixedStep;
@@ -103,6 +100,16 @@ namespace UnityEngine
             }
         }
 
+        // Start runs before a behaviour's first update, and before a tap or contact reaches it.
+        static void StartPending()
+        {
+            foreach (MonoBehaviour b in Live().Where(b => b.awoken && !b.started).ToList())
+            {
+                b.started = true;
+                Call(b, "Start");
+            }
+        }
+
         static IEnumerable<MonoBehaviour> Live()
         {
             behaviours.RemoveAll(b => b.destroyed);
@@ -114,6 +121,7 @@ namespace UnityEngine
         /// <summary>A tap on a button: it becomes the selected object and its onClick runs, if it is active and interactable.</summary>
         public static bool Click(GameObject button)
         {
+            StartPending();
             Button b = button ? button.GetComponent<Button>() : null;
             if (b == null || !button.activeInHierarchy || !b.interactable) return false;
             EventSystem.current.SetSelectedGameObject(button);
@@ -122,9 +130,17 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The player types into an input field: its text becomes the given one.</summary>
+        public static void Type(InputField field, string text)
+        {
+            StartPending();
+            field.text = text;
+        }
+
         /// <summary>The body enters a trigger: each of its active colliders and the trigger get OnTriggerEnter.</summary>
         public static void Touch(GameObject body, GameObject trigger)
         {
+            StartPending();
             Collider other = trigger.GetComponent<Collider>();
             foreach (Collider own in Colliders(body))
             {
@@ -136,6 +152,7 @@ namespace UnityEngine
         /// <summary>The body runs into another at a relative speed in metres per second; both get OnCollisionEnter.</summary>
         public static void Hit(GameObject body, GameObject other, float speed)
         {
+            StartPending();
             Collider own = body.GetComponent<Collider>(), theirs = other.GetComponent<Collider>();
             Vector3 velocity = body.transform.forward * speed;
             body.SendMessage("OnCollisionEnter", new Collision(other, velocity, new ContactPoint(own, theirs)));
