@@ -53,8 +53,8 @@ public static class Home
         Build.Tap("Prev", menu, home.Prev);
         home.LockImage = Build.Node("LockImage", menu, false);
         home.DownPanel = new[] { Build.Node("DownPanel0", menu), Build.Node("DownPanel1", menu, false) };
-        GameObject upgrades = Build.Node("UpGardePanel", menu, false);
-        Build.Tap("Upgrade", home.DownPanel[0].transform, () => { home.SetTrue(upgrades); home.upgrade(); });
+        GameObject upgrades = Build.Node("UpGardePanel", ui, false);
+        Build.Tap("Upgrade", home.DownPanel[0].transform, () => { home.SetTrue(upgrades); home.SetFalse(home.Firstpanel); home.upgrade(); });
         Build.Tap("Play", home.DownPanel[0].transform, home.Play);
         foreach (string part in new[] { "Coin", "Image" }) Build.Label("Text", Build.Node(part, home.DownPanel[1].transform).transform, "0");
         Build.Tap("Buy", home.DownPanel[1].transform, home.BikeUnlock);
@@ -64,7 +64,7 @@ public static class Home
         home.AccelerationObj = Stat("Acceleration", upgrades.transform, home.AccelerationUpgarde);
         home.HandlingObj = Stat("Handling", upgrades.transform, home.HandlingUpgarde);
         home.BrakeObj = Stat("Brake", upgrades.transform, home.BrekeUpgarde);
-        Build.Tap("Close", upgrades.transform, () => home.SetFalse(upgrades));
+        Build.Tap("Close", upgrades.transform, () => { home.SetFalse(upgrades); home.SetTrue(home.Firstpanel); });
 
         home.Road = Build.Node("Road", ui, false);
         Transform maps = home.Road.transform;
@@ -121,11 +121,12 @@ public static class Home
         Build.Tap("RestorePurchases", store, shop.RestorePurchases);
 
         GameAPI games = Build.Node("GameAPI").AddComponent<GameAPI>();
-        games.MoreGameParent = Build.Node("MoreGameParent", menu);
+        // The list and its prefab live under GameAPI, which is kept across scenes.
+        games.MoreGameParent = Build.Node("MoreGameParent", games.transform);
         Build.Label("Empty", games.MoreGameParent.transform, "No games yet");
         Build.Tap("MoreGames", menu, () => GameAPI.Instent.MoreGameShow());
         Build.Tap("Reward", menu, () => GameAPI.Instent.ApplicationReword());
-        games.MoreGamePrefabe = Build.Node("MoreGame", Build.Node("Prefabs", null, false).transform);
+        games.MoreGamePrefabe = Build.Node("MoreGame", Build.Node("Prefabs", games.transform, false).transform);
         Build.Label("Name", games.MoreGamePrefabe.transform);
         Build.Add<Image>("Icon", games.MoreGamePrefabe.transform);
         Build.Label("Text", Build.Tap("Button", games.MoreGamePrefabe.transform).transform, "Get");
