@@ -34,7 +34,7 @@ public static class Commands
                 GameObject button = Find(args[0], o => o.activeInHierarchy && o.GetComponent<Button>() != null);
                 return Host.Click(button) ? "clicked " + Path(button) : Path(button) + " can't be pressed";
             case "type":
-                Find(args[0], o => o.GetComponent<InputField>() != null).GetComponent<InputField>().text = args.Length > 1 ? args[1] : "";
+                Host.Type(Find(args[0], o => o.GetComponent<InputField>() != null).GetComponent<InputField>(), args.Length > 1 ? args[1] : "");
                 return "typed";
             case "down":
             case "up":
@@ -56,7 +56,13 @@ public static class Commands
                 Host.Frames(int.Parse(args[0]));
                 return "ran " + args[0] + " frames";
             case "show":
-                return Show(Find(args[0], o => true));
+                return Show(Find(string.Join(" ", args), o => true));
+            case "install":
+                AndroidJavaObject.InstalledPackages.Add(args[0]);
+                return "installed " + args[0];
+            case "skip":
+                GoogleMobileAds.Api.RewardBasedVideoAd.Instance.ClosedEarly = true;
+                return "the next reward video will be closed before its end";
             case "prefs":
                 return string.Join("\n", PlayerPrefs.Entries.Select(e => e.Key + " = " + Format(e.Value)));
         }
@@ -80,10 +86,13 @@ public static class Commands
         return (down ? "pressed " : "released ") + control;
     }
 
-    // The object whose path ends with the given name or path; the first that fits the test.
+    // The object whose path ends with the given name or path; the first that fits the test, or the n-th for "name#n".
     public static GameObject Find(string name, Func<GameObject, bool> fits)
     {
-        GameObject found = Host.Objects.FirstOrDefault(o => (Path(o) == name || Path(o).EndsWith("/" + name)) && fits(o));
+        int hash = name.LastIndexOf('#'), n = 1;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+        else n = 1;
+        GameObject found = Host.Objects.Where(o => (Path(o) == name || Path(o).EndsWith("/" + name)) && fits(o)).Skip(n - 1).FirstOrDefault();
         if (found == null) throw new ArgumentException("no object " + name + " here");
         return found;
     }
@@ -95,7 +104,8 @@ public static class Commands
 
     static string Show(GameObject o)
     {
-        var lines = new[] { Path(o) + (o.activeInHierarchy ? " (active)" : o.activeSelf ? " (inside an inactive object)" : " (inactive)") }.ToList();
+        var lines = new[] { Path(o) + (o.activeInHierarchy ? " (active)" : o.activeSelf ? " (inside an inactive object)" : " (inactive)"),
+            "  position " + o.transform.position + ", rotation " + o.transform.eulerAngles }.ToList();
         foreach (Component c in o.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             var values = c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0).Select(p => (p.Name, Value: Read(() => p.GetValue(c))))

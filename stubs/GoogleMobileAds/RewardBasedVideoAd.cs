@@ -1,5 +1,5 @@
 // Stand-in for Google Mobile Ads' shared reward video: loaded once requested; showing it uses it up
-// and raises OnAdOpening, OnAdRewarded and OnAdClosed, in that order.
+// and raises OnAdOpening, OnAdRewarded and OnAdClosed, in that order; one closed early gives no reward.
 using System;
 using UnityEngine;
 
@@ -14,6 +14,9 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
 
         private bool loaded;
+
+        /// <summary>Set by the host: the player closes the next video before its end.</summary>
+        public bool ClosedEarly { get; set; }
 
         private RewardBasedVideoAd()
         {
@@ -42,9 +45,14 @@ namespace GoogleMobileAds.Api
                 return;
             }
             loaded = false;
-            Debug.Log("Reward video shown");
+            bool rewarded = !ClosedEarly;
+            ClosedEarly = false;
+            Debug.Log(rewarded ? "Reward video shown" : "Reward video closed early");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            if (rewarded)
+            {
+                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            }
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

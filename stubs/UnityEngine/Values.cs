@@ -119,7 +119,7 @@ namespace UnityEngine
 
         static float Degrees(double radians)
         {
-            float d = (float)(radians * 180 / Math.PI) % 360;
+            float d = (float)(radians * 180 / Math.PI) % 360 + 0f; // + 0 makes -0 read 0
             return d < 0 ? d + 360 : d;
         }
 
