@@ -85,7 +85,7 @@ public class HomeTests : Play
         Launch();
         PlayerPrefs.SetInt("Coin", 1500);
         Do("click Upgrade");
-        Assert.True(Shown("UpGardePanel"));
+        Assert.Equal((true, false), (Shown("UpGardePanel"), Shown("Next")));
         Assert.Equal(new[] { "1000", "500", "800", "800" }, new[] { "MaxSpeed", "Acceleration", "Handling", "Brake" }.Select(s => Text(s + "/Coin/Text")));
         Do("click MaxSpeed");
         Assert.Equal((500, 1, "1", 0.2f, "2000"), (Coins, PlayerPrefs.GetInt("Bike0SpeedLevel"), Text("MaxSpeed/LevelNo/Text"), Get<Image>("MaxSpeed/Slider/Fill").fillAmount, Text("MaxSpeed/Coin/Text")));
@@ -166,7 +166,7 @@ public class HomeTests : Play
         Launch(3);
         Assert.Equal((1f, 0, 1, 0, "True", 1), (PlayerPrefs.GetFloat("version"), PlayerPrefs.GetInt("ad_type"), PlayerPrefs.GetInt("is_home_ad"), PlayerPrefs.GetInt("force_update"), PlayerPrefs.GetString("status"), PlayerPrefs.GetInt("FistTime")));
         Assert.False(Shown("NoInterNetConnectionPanel"));
-        Do("click MoreGames");
+        Do("open City", "frames 5", "open Home", "frames 2", "click MoreGames");
         Assert.Equal(new[] { "Example Puzzle", "Example Racer" }, MoreGames.Select(g => g.transform.Find("Name").GetComponent<Text>().text).OrderBy(n => n));
         Assert.All(MoreGames, g => Assert.NotNull(g.transform.Find("Icon").GetComponent<Image>().sprite));
         Assert.False(Shown("MoreGameParent/Empty"));

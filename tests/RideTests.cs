@@ -261,9 +261,11 @@ public class RideTests : Play
     public void ClosingTheVideoUnrewardedInARideEndsTheGame()
     {
         RideFromHome(3);
-        AdsManager.Instent.HandleRewardBasedVideoClosed(null, EventArgs.Empty);
-        Do("frames 1");
-        Assert.True(Shown("GameOverPanel"));
+        Do("frames 60");
+        Bike.racetime[0] = 0.05f;
+        Do("frames 5", "skip", "click Video", "frames 2");
+        Assert.Equal((true, 0f), (Shown("GameOverPanel"), Time.timeScale));
+        Assert.True(Bike.racetime[0] <= 0);
     }
 
     [Fact]
