@@ -89,7 +89,7 @@ public static class Commands
     // The object whose path ends with the given name or path; the first that fits the test, or the n-th for "name#n".
     public static GameObject Find(string name, Func<GameObject, bool> fits)
     {
-        int hash = name.LastIndexOf('#'), n = 1;
+        int hash = name.LastIndexOf('#'), n;
         if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
         else n = 1;
         GameObject found = Host.Objects.Where(o => (Path(o) == name || Path(o).EndsWith("/" + name)) && fits(o)).Skip(n - 1).FirstOrDefault();

@@ -21,13 +21,11 @@ namespace Stubs
             root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            ProxyUri = new Uri("http://127.0.0.1:" + Port + "/");
+            ProxyUri = new Uri("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/");
             acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "WebService" };
             acceptThread.Start();
         }
 
-        public int Port { get; }
         public Uri ProxyUri { get; }
 
         public void Dispose()
