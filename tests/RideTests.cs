@@ -165,7 +165,9 @@ public class RideTests : Play
         Assert.Equal(-850, ((RectTransform)Obj("Content").transform).anchoredPosition.x);
         Assert.True(Shown("Levels/level/3"));
         Assert.False(Shown("Levels/level/1"));
+        Do("click Content/4");
         Assert.True(Get<UnityEngine.UI.Button>("Content/4").interactable);
+        Assert.Equal(4, PlayerPrefs.GetInt("SelectedLevel"));
     }
 
     [Fact]
