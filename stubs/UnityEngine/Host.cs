@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly List<MonoBehaviour> waking = new List<MonoBehaviour>();
+        static readonly List<Action> later = new List<Action>();
         static bool loading;
         static string sceneToLoad;
 
@@ -55,6 +56,7 @@ namespace UnityEngine
             routines.Clear();
             invokes.Clear();
             doomed.Clear();
+            later.Clear();
             sceneToLoad = null;
             ActiveScene = "";
             PlayerPrefs.DeleteAll();
@@ -89,7 +91,7 @@ namespace UnityEngine
             RunInvokes();
             foreach (Coroutine r in routines.ToList())
             {
-                if (r.frame < Time.frameCount && r.resumeAt <= Time.time) Step(r);
+                if (r.frame < Time.frameCount && r.resumeAt <= Time.time && !(r.routine.Current is Coroutine inner && routines.Contains(inner))) Step(r);
             }
             FlushDestroyed(Time.time);
             if (sceneToLoad != null)
@@ -100,9 +102,15 @@ namespace UnityEngine
             }
         }
 
-        // Start runs before a behaviour's first update, and before a tap or contact reaches it.
+        // Start runs before a behaviour's first update, and before a tap or contact reaches it; so does
+        // what a service stand-in left for later.
         static void StartPending()
         {
+            foreach (Action action in later.ToList())
+            {
+                later.Remove(action);
+                action();
+            }
             foreach (MonoBehaviour b in Live().Where(b => b.awoken && !b.started).ToList())
             {
                 b.started = true;
@@ -117,6 +125,9 @@ namespace UnityEngine
         }
 
         internal static void LoadScene(string name) { sceneToLoad = name; }
+
+        /// <summary>What a service stand-in does before the next frame or input, such as the player closing an ad.</summary>
+        internal static void Later(Action action) { later.Add(action); }
 
         /// <summary>A tap on a button: it becomes the selected object and its onClick runs, if it is active and interactable.</summary>
         public static bool Click(GameObject button)
