@@ -45,6 +45,7 @@ public class AdsManager : MonoBehaviour
         if (Instent != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         else
         {
@@ -172,6 +173,8 @@ public class AdsManager : MonoBehaviour
             Googleinterstitial.Destroy();
         }
         Googleinterstitial = new GoogleMobileAds.Api.InterstitialAd(GoogleInterstitialID);
+        // The next interstitial is requested once this one is closed.
+        Googleinterstitial.OnAdClosed += (sender, args) => GoogleRequestInterstitial();
 
         // Load the interstitial with the request.
         Googleinterstitial.LoadAd(CreateAdRequest());
@@ -303,18 +306,18 @@ public class AdsManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("ad_type") == 0)
         {
-            if (Googleinterstitial.IsLoaded())
+            // None is requested yet when ad_type chose Audience Network at Awake.
+            if (Googleinterstitial != null && Googleinterstitial.IsLoaded())
             {
                 Googleinterstitial.Show();
             }
             else
             {
                 print("Interstitial is not ready yet");
+                // One not loaded yet, or failed, is asked for again; the request method destroys
+                // the previous one first.
+                GoogleRequestInterstitial();
             }
-
-            // A new interstitial is requested whether or not one was shown; the request method
-            // destroys the previous one first.
-            GoogleRequestInterstitial();
 
         }
         else
@@ -334,11 +337,16 @@ public class AdsManager : MonoBehaviour
         if (PlayerPrefs.GetInt("ad_type") == 0)
         {
             // Each call creates a new Google banner at the bottom, destroying any earlier one; the
-            // Audience Network path only shows the view loaded in Awake.
+            // Audience Network path shows the view loaded in Awake, or a new one once DestroyBanner
+            // disposed it.
             GoogleRequestBanner();
         }
         else
         {
+            if (!FBadView)
+            {
+                FBLoadBanner();
+            }
             FBadView.Show(AudienceNetwork.AdPosition.BOTTOM);
         }
     }

@@ -1,5 +1,6 @@
 using LitJson;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -55,7 +56,7 @@ public class GameAPI : MonoBehaviour
             Processjson(www.text);
         }
 
-        if (PlayerPrefs.GetFloat("version", 1.0f) > float.Parse(Application.version))
+        if (PlayerPrefs.GetFloat("version", 1.0f) > float.Parse(Application.version, CultureInfo.InvariantCulture))
         {
             GameObject.Find("PlayModeCanvas").transform.Find("NoInterNetConnectionPanel").gameObject.SetActive(true);
             GameObject.Find("PlayModeCanvas").transform.Find("NoInterNetConnectionPanel").GetChild(0).GetChild(0).GetComponent<Text>().text = "\"Update available\nDownload Now\"";
@@ -68,7 +69,7 @@ public class GameAPI : MonoBehaviour
     {
         JsonData jsonvale = JsonMapper.ToObject(JsonString);
         PlayerPrefs.SetString("status", jsonvale["status"].ToString());
-        PlayerPrefs.SetFloat("version", float.Parse(jsonvale["version"].ToString()));
+        PlayerPrefs.SetFloat("version", float.Parse(jsonvale["version"].ToString(), CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("ad_type", int.Parse(jsonvale["ad_type"].ToString()));
         PlayerPrefs.SetInt("is_home_ad", int.Parse(jsonvale["is_home_ad"].ToString()));
         PlayerPrefs.SetInt("force_update", int.Parse(jsonvale["force_update"].ToString()));
@@ -118,10 +119,12 @@ public class GameAPI : MonoBehaviour
 
                 for (int i = 0; i < jsonvale["games"].Count; i++)
                 {
-                    StartCoroutine(StoreIcon(jsonvale["games"][i]["icon"].ToString(), int.Parse(jsonvale["games"][i]["game_id"].ToString()), jsonvale["games"][i]["game"].ToString(), jsonvale["games"][i]["package_name"].ToString()));
+                    // Each icon is stored before the next is asked for, so the list is built once all are
+                    // in, unless the player already opened it.
+                    yield return StartCoroutine(StoreIcon(jsonvale["games"][i]["icon"].ToString(), int.Parse(jsonvale["games"][i]["game_id"].ToString()), jsonvale["games"][i]["game"].ToString(), jsonvale["games"][i]["package_name"].ToString()));
                     if (i == jsonvale["games"].Count - 1)
                     {
-                        ShowMoreGame();
+                        MoreGameShow();
                     }
                 }
             }
@@ -142,6 +145,10 @@ public class GameAPI : MonoBehaviour
         }
         WWW www = new WWW(Url);
         yield return www;
+        if (www.error != null)
+        {
+            yield break;
+        }
         Texture2D texture = new Texture2D(www.texture.height, www.texture.width);
         www.LoadImageIntoTexture(texture);
         File.WriteAllBytes(path, texture.EncodeToPNG());
@@ -166,7 +173,11 @@ public class GameAPI : MonoBehaviour
 
                 string filename = info[i].Name;
 
-                string[] detail = filename.Split('-');
+                string[] detail = IconDetail(filename);
+                if (detail == null)
+                {
+                    continue;
+                }
 
                 Sprite NewSprite = Sprite.Create(SampleTexture, new Rect(0, 0, SampleTexture.width, SampleTexture.height), new Vector2(0, 0));
                 GameObject NewGame = Instantiate(MoreGamePrefabe, MoreGameParent.transform);
@@ -210,6 +221,18 @@ public class GameAPI : MonoBehaviour
 
 
 
+    // A stored icon is named id-name-package: the name may hold hyphens, a package name holds none.
+    // Any other file gives null.
+    static string[] IconDetail(string filename)
+    {
+        int first = filename.IndexOf('-'), last = filename.LastIndexOf('-');
+        if (first == last)
+        {
+            return null;
+        }
+        return new[] { filename.Substring(0, first), filename.Substring(first + 1, last - first - 1), filename.Substring(last + 1) };
+    }
+
     public void MoreGameShow()
     {
         if (MoreGameParent.transform.childCount <= 1)
@@ -246,12 +269,12 @@ public class GameAPI : MonoBehaviour
             for (int i = 0; i < info.Length; i++)
             {
                 string PackageName = info[i].Name;
-                string[] detail = PackageName.Split('-');
-                if (IsAppInstalled(detail[2]))
+                string[] detail = IconDetail(PackageName);
+                if (detail != null && IsAppInstalled(detail[2]))
                 {
-                    if (PlayerPrefs.GetInt("App" + i, 0) == 0)
+                    if (PlayerPrefs.GetInt("App" + detail[2], 0) == 0)
                     {
-                        PlayerPrefs.SetInt("App" + i, 1);
+                        PlayerPrefs.SetInt("App" + detail[2], 1);
                     }
                 }
             }

@@ -66,12 +66,11 @@ public class HomeSceneController : MonoBehaviour {
             // ScrollContentLevel treats x = 0 as the first page.
             ScrollContent.GetComponent<RectTransform>().anchoredPosition = new Vector2(-850, 0);
             GameObject.Find("PlayModeCanvas").transform.Find("LevelPanel").GetComponentInChildren<ScrollRect>().enabled = true;
+            // Child 0 is hidden before the chosen level's child is shown, so level 1 keeps its own.
+            GameObject.Find("PlayModeCanvas").transform.Find("LevelPanel").GetChild(0).GetChild(2).GetChild(0).gameObject.SetActive(false);
             // SelectedLevel is 1-based, so level 1 maps to child 0; a stored value of 0 would ask
             // for child -1 and throw.
             GameObject.Find("PlayModeCanvas").transform.Find("LevelPanel").GetChild(0).GetChild(2).GetChild(PlayerPrefs.GetInt("SelectedLevel") - 1).gameObject.SetActive(true);
-            // Child 0 is hidden after the chosen level's child is shown; when SelectedLevel is 1
-            // these are the same child, so it ends up hidden.
-            GameObject.Find("PlayModeCanvas").transform.Find("LevelPanel").GetChild(0).GetChild(2).GetChild(0).gameObject.SetActive(false);
             // Reset so the level panel opens this way only once per finished level.
             AdsManager.Completelevel = false;
         }

@@ -155,7 +155,9 @@ public class HomeTests : Play
     {
         Host.Open("Home");
         Assert.Contains("Interstitial shown", Log(() => Do("frames 1")));
-        Assert.Contains("Banner shown at Bottom", Log(() => Do("click FreeRide")));
+        string log = Log(() => Do("click FreeRide"));
+        Assert.Contains("Interstitial closed", log);
+        Assert.Contains("Banner shown at Bottom", log);
         Assert.Contains("AdViewTest was destroyed!", Log(() => Do("click Road/Back")));
         Assert.Contains("Interstitial shown", Log(() => Do("click Levels")));
     }
@@ -163,7 +165,8 @@ public class HomeTests : Play
     [Fact]
     public void Job11_GameServiceStoresSettingsAndListsMoreGames()
     {
-        Launch(3);
+        Launch(6);
+        Assert.Equal(2, MoreGames.Length);
         Assert.Equal((1f, 0, 1, 0, "True", 1), (PlayerPrefs.GetFloat("version"), PlayerPrefs.GetInt("ad_type"), PlayerPrefs.GetInt("is_home_ad"), PlayerPrefs.GetInt("force_update"), PlayerPrefs.GetString("status"), PlayerPrefs.GetInt("FistTime")));
         Assert.False(Shown("NoInterNetConnectionPanel"));
         Do("open City", "frames 5", "open Home", "frames 2", "click MoreGames");
@@ -283,14 +286,25 @@ public class HomeTests : Play
     public void InstalledGameIsMarkedAndRewarded()
     {
         AndroidJavaObject.InstalledPackages.Add("com.example.racer");
-        Launch(3);
-        Do("click MoreGames");
+        Launch(6);
         Button racer = MoreGame("Example Racer").transform.Find("Button").GetComponent<Button>();
         Assert.Equal(("Installed", false), (racer.GetComponentInChildren<Text>().text, racer.interactable));
         Assert.True(MoreGame("Example Puzzle").transform.Find("Button").GetComponent<Button>().interactable);
         Do("click Reward");
-        int i = Array.FindIndex(new DirectoryInfo(Application.persistentDataPath).GetFiles(), f => f.Name.EndsWith("com.example.racer"));
-        Assert.Equal((1, 0), (PlayerPrefs.GetInt("App" + i), PlayerPrefs.GetInt("App" + (1 - i))));
+        Assert.Equal((1, 0), (PlayerPrefs.GetInt("Appcom.example.racer"), PlayerPrefs.GetInt("Appcom.example.puzzle")));
+    }
+
+    [Fact]
+    public void StoredGamesAreReadAsIdNameAndPackage_AndOtherFilesSkipped()
+    {
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "www/games-service.example/icons/1.png"), Path.Combine(Application.persistentDataPath, "7-Moto-X-com.example.motox"));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "notes.txt"), "");
+        AndroidJavaObject.InstalledPackages.Add("com.example.motox");
+        Online(false);
+        Launch(3);
+        Do("click Reward");
+        Assert.Equal("Installed", Assert.Single(MoreGames, g => g.transform.Find("Name").GetComponent<Text>().text == "Moto-X").transform.Find("Button").GetComponentInChildren<Text>().text);
+        Assert.Equal(1, PlayerPrefs.GetInt("Appcom.example.motox"));
     }
 
     [Fact]
@@ -311,6 +325,24 @@ public class HomeTests : Play
         string log = Log(() => { Host.Open("Home"); Do("frames 1", "click FreeRide"); });
         Assert.All(new[] { "Interstitial ad loaded.", "Banner loaded.", "Interstitial shown", "Interstitial ad logged impression.", "Banner shown at BOTTOM", "Banner logged impression." }, m => Assert.Contains(m, log));
         Assert.DoesNotContain("Banner shown at Bottom", log);
+        Assert.Contains("Banner shown at BOTTOM", Log(() => Do("click Road/Back", "click FreeRide")));
+        Do("frames 1");
+        Assert.Equal(0, PlayerPrefs.GetInt("ad_type"));
+        log = Log(() => Do("click Road/Back", "click Levels"));
+        Assert.Contains("Interstitial is not ready yet", log);
+        Assert.DoesNotContain("Exception", log);
+    }
+
+    [Fact]
+    public void AudienceNetworksLayoutBridgeIsAndroidsOnlyOnAndroid()
+    {
+        Type bridge = typeof(AdsManager).Assembly.GetType("AudienceNetwork.Utility.AdUtilityBridge");
+        Func<RuntimePlatform, Type> pick = platform =>
+        {
+            Application.platform = platform;
+            return bridge.GetMethod("createInstance", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null).GetType();
+        };
+        Assert.Equal(new[] { typeof(AudienceNetwork.Utility.AdUtilityBridgeAndroid), bridge, bridge }, new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer, RuntimePlatform.WindowsEditor }.Select(pick));
     }
 
     [Fact]

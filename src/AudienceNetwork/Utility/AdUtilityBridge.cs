@@ -20,9 +20,8 @@ namespace AudienceNetwork.Utility
 		
 	    private static IAdUtilityBridge createInstance()
 	    {
-	    	// Every platform except the macOS editor gets the Android bridge; the editor uses the
-	    	// fixed values below.
-	    	if (Application.platform != RuntimePlatform.OSXEditor)
+	    	// Android gets the Android bridge; every other platform uses the fixed values below.
+	    	if (Application.platform == RuntimePlatform.Android)
 	        {
 			    return new AdUtilityBridgeAndroid();
 	        }
