@@ -408,13 +408,10 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
 
         if (Time.timeScale == 1)
         {
-            // Distance only accumulates at normal time scale. Because time is the seconds part of
-            // Time.time, from 0 to 59, each frame adds speed times that value divided by 100000,
-            // so the increment depends on the clock and not on the frame duration.
+            // Distance only accumulates at normal time scale: the speed in km/h over the frame's
+            // duration, in km.
             speed = Mathf.FloorToInt(rigid.velocity.magnitude * CanvasManager.instance.KMPValue);
-            time = Mathf.FloorToInt(Time.time % 60);
-            int distance = speed * time;
-            float Total = distance / 100000f;
+            float Total = speed * Time.deltaTime / 3600f;
             TotalDistance = Total + TotalDistance;
         }
         highspeed();

@@ -49,6 +49,9 @@ public class RideTests : Play
         Do("up gas", "down brake", "frames 1");
         Assert.True(Bike.brakingNow);
         Assert.Equal(new[] { 3100f, 620f }, new[] { Bike.RearWheelCollider.brakeTorque, Bike.FrontWheelCollider.brakeTorque });
+        Bike.TotalDistance = 0;
+        Do("speed 36", "frames 50");
+        Assert.Equal(0.01f, Bike.TotalDistance, 4);
     }
 
     [Fact]
