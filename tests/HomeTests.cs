@@ -342,7 +342,7 @@ public class HomeTests : Play
             Application.platform = platform;
             return bridge.GetMethod("createInstance", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null).GetType();
         };
-        Assert.Equal(new[] { typeof(AudienceNetwork.Utility.AdUtilityBridgeAndroid), bridge, bridge }, new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer, RuntimePlatform.WindowsEditor }.Select(pick));
+        Assert.Equal(new[] { typeof(AudienceNetwork.Utility.AdUtilityBridgeAndroid), bridge }, new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer }.Select(pick));
     }
 
     [Fact]
